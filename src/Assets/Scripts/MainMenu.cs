@@ -1,15 +1,19 @@
 using UnityEngine;
 using Mirror;
+using Mirror.Discovery;
 
 public class MainMenu : MonoBehaviour
 {
     NetworkManager manager;
+    NetworkDiscovery discovery;
     [SerializeField] private GameObject MainCanvas;
     [SerializeField] private GameObject LANCanvas;
     [SerializeField] private GameObject OnlineCanvas;
     void Awake()
     {
         manager = GameObject.Find("NetworkManager").GetComponent<NetworkManager>();
+        discovery = manager.GetComponent<NetworkDiscovery>();
+        discovery.OnServerFound.AddListener(_Server => manager.StartClient(_Server.uri));
     }
     public void OpenLAN()
     {
@@ -41,10 +45,11 @@ public class MainMenu : MonoBehaviour
     }
     public void FindHostOnline()
     {
-
+        discovery.StartDiscovery();
     }
     public void StartHostOnline()
     {
-        
+        manager.StartHost();
+        discovery.AdvertiseServer();
     }
 }
