@@ -5,8 +5,7 @@ public class TargetClick : NetworkBehaviour
     private PlayerManager playerManager;
     public void OnTargetClick()
     {
-        var loadedPlayer = NetworkClient.connection.identity;
-        playerManager = loadedPlayer.GetComponent<PlayerManager>();
+        playerManager = NetworkClient.connection.identity.GetComponent<PlayerManager>();
 
         if(hasAuthority)
         {

@@ -66,8 +66,7 @@ public class DragDrop : NetworkBehaviour
             this.transform.SetParent(dropZone.transform, false);
             
             //Getting Player 
-            var loadedPlayer = NetworkClient.connection.identity;
-            PlayerManager = loadedPlayer.GetComponent<PlayerManager>();
+            PlayerManager = NetworkClient.connection.identity.GetComponent<PlayerManager>();
 
             if(dropZone.name == "BackDropZone" || dropZone.name == "EnemyBackDropZone")
             {

@@ -2,11 +2,10 @@ using UnityEngine;
 using Mirror;
 public class DrawCard : NetworkBehaviour
 {
-    private PlayerManager pm;
+    private PlayerManager playerManager;
     public void OnClick()
     {
-        var loadedPlayer = NetworkClient.connection.identity;
-        pm = loadedPlayer.GetComponent<PlayerManager>();
-        pm.CmdDealCards();
+        playerManager = NetworkClient.connection.identity.GetComponent<PlayerManager>();
+        playerManager.CmdDealCards();
     }
 }
