@@ -89,8 +89,8 @@ public class PlayerManager : NetworkBehaviour
     [Command]
     public void CmdTargetOtherCard(GameObject _Target)
     {
-        NetworkIdentity otherPlayer = _Target.GetComponent<NetworkIdentity>();
-        TargetOtherCard(otherPlayer.connectionToClient, _Target);
+        NetworkIdentity targetIdentity = _Target.GetComponent<NetworkIdentity>();
+        TargetOtherCard(targetIdentity.connectionToClient, _Target);
     }
 
     [ClientRpc]
