@@ -89,7 +89,7 @@ namespace Mirror
 
         void AddPlayer(NetworkConnection _Connection)
         {
-            var player = Instantiate(playerPrefab, new Vector2(0, 0), Quaternion.identity);
+            var player = Instantiate(playerPrefab, Vector2.zero, Quaternion.identity);
             _Connection.identity = player.GetComponent<NetworkIdentity>();
             NetworkServer.Spawn(player, _Connection);
         }

@@ -21,7 +21,10 @@ namespace UnityEngine
         public int order;
     }
 
-    public record struct Vector2(float x, float y);
+    public record struct Vector2(float x, float y)
+    {
+        public static Vector2 zero;
+    }
     public record struct Color32(byte r, byte g, byte b, byte a);
     public struct Quaternion
     {

@@ -180,7 +180,7 @@ public class PlayerManager : NetworkBehaviour
     {
         for(int i = 0; i < _Amount; i++)
         {
-            GameObject Card = Instantiate(Deck[0], new Vector2(0, 0), Quaternion.identity);
+            GameObject Card = Instantiate(Deck[0], Vector2.zero, Quaternion.identity);
             SetCard(Card);
 
             Deck.Remove(Deck[0]);
