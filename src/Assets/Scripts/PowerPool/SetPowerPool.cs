@@ -30,7 +30,7 @@ public class SetPowerPool : NetworkBehaviour
         
         ZoomData.Name.text = data.CardName;
         ZoomData.Description.text = data.Description;
-        ZoomData.Portrait.sprite = Portrait.sprite = Resources.Load<Sprite>("PowerPoolImage/" + data.CardImage);
+        ZoomData.Portrait.sprite = Resources.Load<Sprite>("PowerPoolImage/" + data.CardImage);
      }
          //This is an SyncVar that get called whenever the PowerPoolData variable change 
      void SetStats(PowerPoolData _old, PowerPoolData _new)
